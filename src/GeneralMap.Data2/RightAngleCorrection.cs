@@ -30,11 +30,11 @@ namespace GeneralMap.Data2
                     double ratio = Vertex.Distance(a, b) / 2 / distance;
                     p.X = cx + (p.X - cx) * ratio;
                     p.Y = cy + (p.Y - cy) * ratio;
-                }
-                if (closed)
-                {
-                    unit[last].X = unit[0].X;
-                    unit[last].Y = unit[0].Y;
+                    if (closed && i == 0)
+                    {
+                        unit[last].X = p.X;
+                        unit[last].Y = p.Y;
+                    }
                 }
             }
             return result;
