@@ -14,7 +14,6 @@ namespace GeneralMap.Data2
     public class MapData
     {
         private List<Color> _colors = new List<Color>();
-        private List<string> _colorNames = new List<string>();
 
         public List<List<WeightedVertex>> VertexList { get; private set; }
 
@@ -24,12 +23,11 @@ namespace GeneralMap.Data2
         }
 
         /// <summary>
-        /// Adds a colour and returns its index.
+        /// Adds a colour and returns its index; the name is only a label for the caller.
         /// </summary>
         public int AddMapColor(Color color, string name)
         {
             _colors.Add(color);
-            _colorNames.Add(name);
             return _colors.Count - 1;
         }
 
