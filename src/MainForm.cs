@@ -1106,19 +1106,18 @@ namespace GeneralMap2
                     while (it.MoveNext())
                     {
                         var curLine = it.Current;
-                        List<WeightedVertex> unit = new List<WeightedVertex>();
                         foreach (var curLinePart in curLine)
                         {
+                            List<WeightedVertex> unit = new List<WeightedVertex>();
                             for (int j = 0; j < curLinePart.Length; j++)
                             {
                                 // Each vertex stores its index within its own part and the index
-                                // of its shape record, so in a multi-part record the index starts
-                                // again at 0 for each part, while all parts go into one unit.
+                                // of its shape record; each part of a record is a unit of its own.
                                 var wv = new WeightedVertex(curLinePart[j].X, curLinePart[j].Y, j, segNum, black, 1.0);
                                 unit.Add(wv);
                             }
+                            newMapData.VertexList.Add(unit);
                         }
-                        newMapData.VertexList.Add(unit);
                         segNum++;
                     }
                     // The enumerator is disposed only on the normal path; the finally block still
@@ -1169,6 +1168,7 @@ namespace GeneralMap2
                     _state.Scale = (maxY - minY) / (pictureBox1.Height - 40);
                     _state.InitG(g, 2);
                 }
+                g.Dispose();
                  
                 // The label shows ground units per millimetre of screen, with any fraction
                 // dropped.
@@ -1728,12 +1728,14 @@ namespace GeneralMap2
 
         private void withDouglasPeuckerToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (!CheckInputData()) return;
             ISimplificationAlgm algm = new DouglasPeuckerAlgm();
             MinMaxStepSimplificationProcess(algm);
         }
 
         private void withLiOpenshawToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (!CheckInputData()) return;
             ISimplificationAlgm algm = new LiOpenshawAlgm();
             MinMaxStepSimplificationProcess(algm);
         }
@@ -1757,7 +1759,12 @@ namespace GeneralMap2
         private void exportToTextFileToolStripMenuItem_Click(object sender, EventArgs e)
         {
             string OutFileName = string.Format("{0}_{1}_{2}{3}", _fileName, txtBoxOutScale.Value, outStepSizeUpDown.Value, ".txt");
-            // Uses the last output map and throws if nothing has been processed yet.
+            if (_outMaps.Count < 1)
+            {
+                MessageBox.Show("Please do preprocessing!!!");
+                return;
+            }
+            // Uses the last output map.
             _outMaps[_outMaps.Count-1].ExportToTxtFile(OutFileName);
         }
 

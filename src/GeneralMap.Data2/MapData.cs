@@ -8,7 +8,7 @@ using System.Linq;
 namespace GeneralMap.Data2
 {
     /// <summary>
-    /// A map: one list of vertices ("unit") per shape record, and the colours its vertices name.
+    /// A map: one list of vertices ("unit") per part of a shape record, and the colours its vertices name.
     /// </summary>
     [Serializable]
     public class MapData

@@ -16,6 +16,25 @@ internal static class FormDriver
         form.Call(handler, form, EventArgs.Empty);
     }
 
+    /// <summary>
+    /// Runs a handler and closes any message box it shows.
+    /// </summary>
+    public static void HandleClosingMessages(this MainForm form, string handler)
+    {
+        using (var timer = new Timer { Interval = 50 })
+        {
+            timer.Tick += (sender, e) =>
+            {
+                for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+                {
+                    if (Application.OpenForms[i] != form) Application.OpenForms[i].Close();
+                }
+            };
+            timer.Start();
+            form.Handle(handler);
+        }
+    }
+
     public static object Call(this MainForm form, string method, params object[] args)
     {
         try

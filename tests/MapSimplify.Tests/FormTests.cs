@@ -13,7 +13,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs, run through MainForm's own handlers; no test opens a dialog or a message box.
+/// The jobs, run through MainForm's own handlers; no test opens a dialog, and a message box
+/// is closed by FormDriver.
 /// </summary>
 public class FormTests
 {
@@ -38,15 +39,15 @@ public class FormTests
     }
 
     [Fact]
-    public void OpenReadsEachRecordIntoOneUnit()
+    public void OpenReadsEachPartIntoItsOwnUnit()
     {
         var records = TestMaps.Records();
         using (var form = new MainForm())
         {
             var map = (MapData)form.Call("OpenShapefile", TestMaps.WriteShapefile(records));
-            Assert.Equal(records.Select(r => r.Sum(part => part.Length)), map.VertexList.Select(u => u.Count));
-            // The second part of the multi-part record starts its point index again.
-            var secondPart = map.VertexList[1][records[1][0].Length];
+            Assert.Equal(records.SelectMany(r => r).Select(part => part.Length), map.VertexList.Select(u => u.Count));
+            // The second part of the multi-part record starts a unit and its point index again.
+            var secondPart = map.VertexList[2][0];
             Assert.Equal(Tuple.Create(records[1][1][0].X, 0, 1, 1.0), Tuple.Create(secondPart.X, secondPart.PointIndex, secondPart.SegmentIndex, secondPart.Weight));
         }
     }
@@ -226,6 +227,9 @@ public class FormTests
     {
         using (var form = FormDriver.Opened())
         {
+            form.HandleClosingMessages("withDouglasPeuckerToolStripMenuItem_Click");
+            form.HandleClosingMessages("withLiOpenshawToolStripMenuItem_Click");
+            Assert.Empty(form.Get<List<MapData>>("_outMaps"));
             form.Handle("BtnPreprocessingClick");
             form.Handle("withDouglasPeuckerToolStripMenuItem_Click");
             form.Handle("withLiOpenshawToolStripMenuItem_Click");
@@ -246,6 +250,8 @@ public class FormTests
         {
             using (var form = FormDriver.Opened())
             {
+                form.HandleClosingMessages("exportToTextFileToolStripMenuItem_Click");
+                Assert.Empty(Directory.GetFiles(folder));
                 form.Handle("BtnPreprocessingClick");
                 form.Handle("exportWithWeightsToolStripMenuItem_Click");
                 form.Handle("BtnProcessClick");
