@@ -1181,7 +1181,7 @@ namespace GeneralMap2
                 _state.DefscaleX = maxX - minX;
                 _state.DefscaleY = maxY - minY;
                 _state.DefCenterX = minX;
-                _state.DefCenferY = maxY;
+                _state.DefCenterY = maxY;
                 _state.ShowOne = true;
                 //удаляем ненужный пункт меню, который показывает очищенную карту
                 while (ViewToolStripMenuItem.DropDownItems.Count > MenuViewItemsNumber)
@@ -1337,7 +1337,7 @@ namespace GeneralMap2
             // the whole box.
             _state.Scale = Math.Max(_state.DefscaleX / pictureBox1.Width, _state.DefscaleY / pictureBox1.Height);
             _state.CenterX = _state.DefCenterX;
-            _state.CenterY = _state.DefCenferY;
+            _state.CenterY = _state.DefCenterY;
             
             _maxDeviationFromLine = Math.Truncate(_state.Scale * _state.PixelPerMm);
             lblScale.Text = _maxDeviationFromLine.ToString(CultureInfo.InvariantCulture);

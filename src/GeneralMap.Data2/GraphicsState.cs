@@ -25,7 +25,7 @@ namespace GeneralMap.Data2
         public double DefscaleX { get; set; }
         public double DefscaleY { get; set; }
         public double DefCenterX { get; set; }
-        public double DefCenferY { get; set; }
+        public double DefCenterY { get; set; }
         public int Mousex { get; set; }
         public int Mousey { get; set; }
         public bool ShowOne { get; set; }

@@ -73,7 +73,7 @@ public class FormTests
             var box = form.Get<PictureBox>("pictureBox1");
             state.DefscaleX = 95000;
             state.DefscaleY = 60000;
-            state.DefCenferY = 60000;
+            state.DefCenterY = 60000;
             form.Handle("FitImageToolStripMenuItem_Click");
             var corner = state.GetPoint(new Vertex(95000, 0), box.Height - 1);
             Assert.Equal(new PointF(0, 0), state.GetPoint(new Vertex(0, 60000), box.Height - 1));
