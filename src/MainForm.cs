@@ -1093,8 +1093,7 @@ namespace GeneralMap2
         private MapData OpenShapefile(string path)
         {
             var newMapData = new MapData();
-            var blackColor = Color.Black;
-            int black = newMapData.AddMapColor(blackColor, "Subject borders");
+            int black = newMapData.AddMapColor(Color.Black, "Subject borders");
             var shapeFile = new ShapeFile(path);
             try
             {
@@ -1232,7 +1231,7 @@ namespace GeneralMap2
             double lineDeviation, step, angle, segmentLength;
             PrepareParametrs(out lineDeviation, out step, out angle, out segmentLength);
             IAngleTolerance angleToleranceStrategy = new RelationSide();
-            angleToleranceStrategy.Coef = (double)(decimal)coefUpDown.Value;
+            angleToleranceStrategy.Coef = (double)coefUpDown.Value;
             angleToleranceStrategy.InitAngleTolerance = angle;
             angleToleranceStrategy.StepSize = step;
             Preprocessing.StraightLineSearch(ref _inputMap, lineDeviation, step, angle, angleToleranceStrategy);
@@ -1301,7 +1300,7 @@ namespace GeneralMap2
             double lineDeviation, step, angle, segmentLength;
             PrepareParametrs(out lineDeviation, out step, out angle, out segmentLength);
             IAngleTolerance angleToleranceStrategy = new RelationSide();
-            angleToleranceStrategy.Coef = (double)(decimal)coefUpDown.Value;
+            angleToleranceStrategy.Coef = (double)coefUpDown.Value;
             angleToleranceStrategy.InitAngleTolerance = angle;
             angleToleranceStrategy.StepSize = step;
             // The straight-line search writes weights into _inputMap through ref. The later steps
@@ -1716,7 +1715,7 @@ namespace GeneralMap2
             step = Math.Truncate(step);
             var angle = Convert.ToDouble(angleUpDown.Value);
             IAngleTolerance angleToleranceStrategy = new RelationSide();
-            angleToleranceStrategy.Coef = (double)(decimal)coefUpDown.Value;
+            angleToleranceStrategy.Coef = (double)coefUpDown.Value;
             angleToleranceStrategy.InitAngleTolerance = angle;
             angleToleranceStrategy.StepSize = step;
 
