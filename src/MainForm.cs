@@ -26,7 +26,7 @@ namespace GeneralMap2
         private readonly GraphicsState _state = new GraphicsState();
         System.Diagnostics.Stopwatch _workTime = new System.Diagnostics.Stopwatch();
         private string _fileName = string.Empty;
-        private double _maxDeviationFromLine;
+        private double _currentScale;
 
         private MenuStrip menuStrip1;
         private PictureBox pictureBox1;
@@ -1171,8 +1171,8 @@ namespace GeneralMap2
                  
                 // The label shows ground units per millimetre of screen, with any fraction
                 // dropped.
-                _maxDeviationFromLine = Math.Truncate(_state.Scale * _state.PixelPerMm);
-                lblScale.Text = _maxDeviationFromLine.ToString(CultureInfo.InvariantCulture); 
+                _currentScale = Math.Truncate(_state.Scale * _state.PixelPerMm);
+                lblScale.Text = _currentScale.ToString(CultureInfo.InvariantCulture); 
                 // The top-left corner of the view is set to (minX, maxY), and the default values
                 // are kept so Fit image can return to them.
                 _state.CenterX = minX;
@@ -1338,8 +1338,8 @@ namespace GeneralMap2
             _state.CenterX = _state.DefCenterX;
             _state.CenterY = _state.DefCenterY;
             
-            _maxDeviationFromLine = Math.Truncate(_state.Scale * _state.PixelPerMm);
-            lblScale.Text = _maxDeviationFromLine.ToString(CultureInfo.InvariantCulture);
+            _currentScale = Math.Truncate(_state.Scale * _state.PixelPerMm);
+            lblScale.Text = _currentScale.ToString(CultureInfo.InvariantCulture);
             pictureBox1.Invalidate();
         }
 
@@ -1483,8 +1483,8 @@ namespace GeneralMap2
             
             _state.Zoom(direction, pictureBox1.Width , pictureBox1.Height);
 
-            _maxDeviationFromLine = Math.Truncate(_state.Scale * _state.PixelPerMm);
-            lblScale.Text = _maxDeviationFromLine.ToString(CultureInfo.InvariantCulture);
+            _currentScale = Math.Truncate(_state.Scale * _state.PixelPerMm);
+            lblScale.Text = _currentScale.ToString(CultureInfo.InvariantCulture);
            
             pictureBox1.Invalidate();
         }
@@ -1530,7 +1530,7 @@ namespace GeneralMap2
             // The output scale turns millimetre parameters into ground units, e.g. 0.5 mm at scale
             // 4000 gives Math.Truncate(2000) = 2000.
             double outScale =  Convert.ToDouble(txtBoxOutScale.Text);
-            var  _algmParam =Math.Truncate(outScale * Convert.ToDouble(simplfAlgmParamUpDown.Value));
+            var  algmParam =Math.Truncate(outScale * Convert.ToDouble(simplfAlgmParamUpDown.Value));
            
             // The parameter is read before the check, so a bad scale text throws even when no data
             // is loaded.
@@ -1545,14 +1545,14 @@ namespace GeneralMap2
                 // because the algorithm edits unit lists in place.
                 MapData mapData = _outMaps[0].Clone();
                 ISimplificationAlgm algm = new DouglasPeuckerAlgm();
-                DoSimplification(mapData, algm, _algmParam, "After DouglasPeucker");
+                DoSimplification(mapData, algm, algmParam, "After DouglasPeucker");
             }
             //использовать алгоритм c LiOpenshawAlgm
             if (rBtnLi.Checked)
             {
                 MapData mapData = _outMaps[0].Clone();
                 ISimplificationAlgm algm = new LiOpenshawAlgm();
-                DoSimplification(mapData, algm, _algmParam, "After LiOpenshaw");
+                DoSimplification(mapData, algm, algmParam, "After LiOpenshaw");
             }
             if (rBtnOrthoLi.Checked)
             {
@@ -1610,12 +1610,12 @@ namespace GeneralMap2
                 MessageBox.Show("Задайте целевой масштаб. ");
                 return;
             }
-            double someParam = double.Parse(txtBoxOutScale.Text);
+            double targetScale = double.Parse(txtBoxOutScale.Text);
             // Turns a target scale denominator into ground units per pixel, rounded to a whole
             // number. For example, 4000 / PixelPerMm.
-            _state.Scale = Math.Round(someParam / _state.PixelPerMm);
-            _maxDeviationFromLine = Math.Truncate(_state.Scale * _state.PixelPerMm);
-            lblScale.Text = _maxDeviationFromLine.ToString(CultureInfo.InvariantCulture);
+            _state.Scale = Math.Round(targetScale / _state.PixelPerMm);
+            _currentScale = Math.Truncate(_state.Scale * _state.PixelPerMm);
+            lblScale.Text = _currentScale.ToString(CultureInfo.InvariantCulture);
             pictureBox1.Invalidate();
         }
 
@@ -1633,11 +1633,11 @@ namespace GeneralMap2
             double h90 = GenHausdorfDistance.Get(map, _outMaps[_outMaps.Count - 1]);
             lblGhD.Text = Math.Round(h90, 3).ToString(CultureInfo.InvariantCulture);
             //добавляется пункт меню для показа результата
-            var returnN = algm.ToString();
+            var algmName = algm.ToString();
             // Cuts the first 16 characters of the algorithm's type name to leave a short name for
             // the menu text; renaming the namespace changes what this cut leaves.
-            returnN = returnN.Substring(16); //удаляем имя библиотеки из строки
-            var item = new ToolStripMenuItem("After simplification Ortho" + returnN)
+            algmName = algmName.Substring(16); //удаляем имя библиотеки из строки
+            var item = new ToolStripMenuItem("After simplification Ortho" + algmName)
             {
                 Checked = false,
                 CheckOnClick = true
@@ -1748,10 +1748,10 @@ namespace GeneralMap2
                 return;
             }
 
-            double someParam = double.Parse(viewScaleBox.Text);
-            _state.Scale = Math.Round(someParam / _state.PixelPerMm);
-            _maxDeviationFromLine = Math.Truncate(_state.Scale*_state.PixelPerMm);
-            lblScale.Text = _maxDeviationFromLine.ToString(CultureInfo.InvariantCulture);
+            double viewScale = double.Parse(viewScaleBox.Text);
+            _state.Scale = Math.Round(viewScale / _state.PixelPerMm);
+            _currentScale = Math.Truncate(_state.Scale*_state.PixelPerMm);
+            lblScale.Text = _currentScale.ToString(CultureInfo.InvariantCulture);
             pictureBox1.Invalidate();
         }
 
